@@ -1,0 +1,19 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+namespace Model.Migrations
+{
+    [DbContext(typeof(SqlContext))]
+    [Migration("20240802130152_RemoveProductPriceFromProduct")]
+    public partial class RemoveProductPriceFromProduct : Migration
+    {
+        /// <summary>
+        /// The Migration attribute id ties this class to its migration history row, so renaming the
+        /// id makes the migration look unapplied.
+        /// </summary>
+        public RemoveProductPriceFromProduct()
+        {
+        }
+    }
+}

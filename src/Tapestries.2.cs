@@ -1,0 +1,14 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Core.Tools;
+
+namespace Model.Migrations;
+
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+/// <inheritdoc />
+[DbContext(typeof(SqlContext))]
+[Migration("20240729183704_Tapestries")]
+public partial class Tapestries : Migration
+{
+}
