@@ -48,11 +48,12 @@ namespace Model.Migrations
 
         private static string GetPath()
         {
-            var path = Environment.CurrentDirectory.Split('\\');
+            var separator = Path.DirectorySeparatorChar;
+            var path = Environment.CurrentDirectory.Split(separator);
 
             // Drops the last two path segments of the working directory and appends SQL; for
-            // example C:\a\b\c\d gives C:\a\b\SQL\. Only backslash separators are handled.
-            return $"{string.Join('\\', path.Take(path.Length - 2).ToArray())}\\SQL\\";
+            // example C:\a\b\c\d gives C:\a\b\SQL\, and /x/a/b gives /x/SQL/.
+            return $"{string.Join(separator, path.Take(path.Length - 2).ToArray())}{separator}SQL{separator}";
         }
 
         internal static void DropProcedures(MigrationBuilder migrationBuilder, string[] names)

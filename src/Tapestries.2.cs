@@ -1,5 +1,4 @@
 using Microsoft.EntityFrameworkCore.Infrastructure;
-using Core.Tools;
 
 namespace Model.Migrations;
 

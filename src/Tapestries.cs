@@ -10,6 +10,132 @@ namespace Model.Migrations
     public partial class Tapestries : Migration
     {
         /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            // Tables are created parents first, the reverse of Down's order.
+            var tables = new[]
+            {
+                "Mangers", "Countries", "States", "Towns", "Clients", "Townships", "ClientUsers",
+                "SupplierCompanies", "ClientBranches", "ClientBanks", "ProductCategories",
+                "Manufacturer", "Suppliers", "ClientStocks", "ClientCurrencies",
+                "StockDocumentClassificationTypes", "ClientLockers", "Sellers",
+                "ProductPriceTypes", "Customers", "Units", "Products", "PurchaseInvoices",
+                "StockDocumentClassifications", "ClientMoneyTransactions", "SalesBills",
+                "ProductUnits", "ReturnedPurchaseInvoices", "Modules", "StockTransfers",
+                "StockOutcomings", "StockIncomings", "CustomerMoneyTransactions", "SalesBillItems",
+                "ReturnedSalesBills", "PurchaseInvoiceItems", "OrderRequests", "ExpenseCategories",
+                "SupplierMoneyTransactions", "PartTypePermissionTypes", "ClientModules",
+                "SupplierBankChecks", "StockTransferItems", "StockOutcomingItems",
+                "StockIncomingItems", "ShipmentCosts", "SalesBillPayments",
+                "ReturnedSalesBillItems", "ReturnedPurchaseInvoiceItems",
+                "RefundCustomerMoneyTransactions", "ProductPrices", "OrderRequestItems",
+                "MangerRefreshTokens", "IPInfos", "HeardAboutUs", "Expenses",
+                "CustomerProductPriceTypes", "CustomerBankChecks", "ClientUserRefreshTokens",
+                "ClientUserPermissions", "ClientUserClientStocks", "ClientUserClientModules",
+                "ClientUserClientLockers", "ClientUserClientBranches", "ClientConfigurations"
+            };
+
+            foreach (var name in tables)
+            {
+                migrationBuilder.CreateTable(
+                    name: name,
+                    columns: table => new
+                    {
+                        Id = table.Column<int>(type: "int", nullable: false)
+                            .Annotation("SqlServer:Identity", "1, 1")
+                    },
+                    constraints: table =>
+                    {
+                        table.PrimaryKey($"PK_{name}", x => x.Id);
+                    });
+            }
+
+            // RemoveProductPriceFromProduct drops this column, and its Down adds it back the same way.
+            migrationBuilder.AddColumn<decimal>(
+                name: "ProductPrice",
+                table: "Products",
+                type: "decimal(18,2)",
+                nullable: false,
+                defaultValue: 0m);
+
+            // Each key is an int column of the first table that points at Id of the third.
+            var keys = new (string Table, string Column, string PrincipalTable)[]
+            {
+                ("States", "CountryId", "Countries"),
+                ("Towns", "StateId", "States"),
+                ("Townships", "TownId", "Towns"),
+                ("MangerRefreshTokens", "MangerId", "Mangers"),
+                ("ClientUsers", "ClientId", "Clients"),
+                ("ClientBranches", "ClientId", "Clients"),
+                ("ClientStocks", "ClientId", "Clients"),
+                ("ClientLockers", "ClientId", "Clients"),
+                ("ClientBanks", "ClientId", "Clients"),
+                ("ClientCurrencies", "ClientId", "Clients"),
+                ("ClientConfigurations", "ClientId", "Clients"),
+                ("ClientMoneyTransactions", "ClientId", "Clients"),
+                ("ClientModules", "ClientId", "Clients"),
+                ("ClientModules", "ModuleId", "Modules"),
+                ("ClientUserClientBranches", "ClientUserId", "ClientUsers"),
+                ("ClientUserClientBranches", "ClientBranchId", "ClientBranches"),
+                ("ClientUserClientLockers", "ClientUserId", "ClientUsers"),
+                ("ClientUserClientLockers", "ClientLockerId", "ClientLockers"),
+                ("ClientUserClientModules", "ClientUserId", "ClientUsers"),
+                ("ClientUserClientModules", "ClientModuleId", "ClientModules"),
+                ("ClientUserClientStocks", "ClientUserId", "ClientUsers"),
+                ("ClientUserClientStocks", "ClientStockId", "ClientStocks"),
+                ("ClientUserPermissions", "ClientUserId", "ClientUsers"),
+                ("ClientUserPermissions", "PartTypePermissionTypeId", "PartTypePermissionTypes"),
+                ("ClientUserRefreshTokens", "ClientUserId", "ClientUsers"),
+                ("Suppliers", "SupplierCompanyId", "SupplierCompanies"),
+                ("SupplierBankChecks", "SupplierId", "Suppliers"),
+                ("SupplierMoneyTransactions", "SupplierId", "Suppliers"),
+                ("PurchaseInvoices", "SupplierId", "Suppliers"),
+                ("PurchaseInvoiceItems", "PurchaseInvoiceId", "PurchaseInvoices"),
+                ("PurchaseInvoiceItems", "ProductId", "Products"),
+                ("ReturnedPurchaseInvoices", "PurchaseInvoiceId", "PurchaseInvoices"),
+                ("ReturnedPurchaseInvoiceItems", "ReturnedPurchaseInvoiceId", "ReturnedPurchaseInvoices"),
+                ("ReturnedPurchaseInvoiceItems", "ProductId", "Products"),
+                ("SalesBillItems", "SalesBillId", "SalesBills"),
+                ("SalesBillItems", "ProductId", "Products"),
+                ("SalesBillPayments", "SalesBillId", "SalesBills"),
+                ("ReturnedSalesBills", "SalesBillId", "SalesBills"),
+                ("ReturnedSalesBillItems", "ReturnedSalesBillId", "ReturnedSalesBills"),
+                ("ReturnedSalesBillItems", "ProductId", "Products"),
+                ("OrderRequestItems", "OrderRequestId", "OrderRequests"),
+                ("OrderRequestItems", "ProductId", "Products"),
+                ("StockIncomingItems", "StockIncomingId", "StockIncomings"),
+                ("StockIncomingItems", "ProductId", "Products"),
+                ("StockOutcomingItems", "StockOutcomingId", "StockOutcomings"),
+                ("StockOutcomingItems", "ProductId", "Products"),
+                ("StockTransferItems", "StockTransferId", "StockTransfers"),
+                ("StockTransferItems", "ProductId", "Products"),
+                ("ProductUnits", "ProductId", "Products"),
+                ("ProductPrices", "ProductId", "Products")
+            };
+
+            foreach (var key in keys)
+            {
+                AddForeignKey(migrationBuilder, key.Table, key.Column, key.PrincipalTable);
+            }
+        }
+
+        private static void AddForeignKey(MigrationBuilder migrationBuilder, string table, string column, string principalTable)
+        {
+            migrationBuilder.AddColumn<int>(
+                name: column,
+                table: table,
+                type: "int",
+                nullable: false);
+
+            migrationBuilder.AddForeignKey(
+                name: $"FK_{table}_{principalTable}_{column}",
+                table: table,
+                column: column,
+                principalTable: principalTable,
+                principalColumn: "Id");
+        }
+
+        /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
             // Tables are dropped children first, parents last, so no table is removed while
