@@ -68,7 +68,7 @@ namespace Model.Migrations
 
                 // The drop runs only when a dbo procedure with this name exists.
                 var sql =
-                    $"IF EXISTS (SELECT type_desc, type FROM sys.procedures WITH(NOLOCK) WHERE NAME = '{literal}' AND type = 'P' )\r\n" +
+                    $"IF EXISTS (SELECT type_desc, type FROM sys.procedures WITH(NOLOCK) WHERE NAME = '{literal}' AND type = 'P' AND schema_id = SCHEMA_ID('dbo') )\r\n" +
                     $"\t\t\t\t\t\t\tDROP PROCEDURE [dbo].[{identifier}]";
 
                 migrationBuilder.Sql(sql);
@@ -83,7 +83,7 @@ namespace Model.Migrations
                 var identifier = item?.Replace("]", "]]");
 
                 var sql =
-                    $"IF EXISTS (SELECT type_desc, type FROM sys.views WITH(NOLOCK) WHERE NAME = '{literal}' AND type = 'V' )\r\n" +
+                    $"IF EXISTS (SELECT type_desc, type FROM sys.views WITH(NOLOCK) WHERE NAME = '{literal}' AND type = 'V' AND schema_id = SCHEMA_ID('dbo') )\r\n" +
                     $"\t\t\t\t\t\t\tDROP VIEW [dbo].[{identifier}]";
 
                 migrationBuilder.Sql(sql);

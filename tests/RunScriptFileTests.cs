@@ -50,9 +50,9 @@ public class RunScriptFileTests
         RunScriptFile.DropViews(migrationBuilder, new[] { "Get'Item]s" });
 
         var sql = Sql(migrationBuilder);
-        Assert.Contains("FROM sys.procedures WITH(NOLOCK) WHERE NAME = 'Get''Item]s' AND type = 'P'", sql[0]);
+        Assert.Contains("FROM sys.procedures WITH(NOLOCK) WHERE NAME = 'Get''Item]s' AND type = 'P' AND schema_id = SCHEMA_ID('dbo')", sql[0]);
         Assert.Contains("DROP PROCEDURE [dbo].[Get'Item]]s]", sql[0]);
-        Assert.Contains("FROM sys.views WITH(NOLOCK) WHERE NAME = 'Get''Item]s' AND type = 'V'", sql[1]);
+        Assert.Contains("FROM sys.views WITH(NOLOCK) WHERE NAME = 'Get''Item]s' AND type = 'V' AND schema_id = SCHEMA_ID('dbo')", sql[1]);
         Assert.Contains("DROP VIEW [dbo].[Get'Item]]s]", sql[1]);
     }
 }
