@@ -1,5 +1,3 @@
-#nullable disable
-
 using Microsoft.EntityFrameworkCore.Migrations;
 
 #nullable disable
