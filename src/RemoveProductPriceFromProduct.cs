@@ -4,18 +4,14 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Model.Migrations
 {
+    /// <summary>
+    /// The Migration attribute id ties this class to its migration history row, so renaming the
+    /// id makes the migration look unapplied.
+    /// </summary>
     [DbContext(typeof(SqlContext))]
     [Migration("20240802130152_RemoveProductPriceFromProduct")]
     public partial class RemoveProductPriceFromProduct : Migration
     {
-        /// <summary>
-        /// The Migration attribute id ties this class to its migration history row, so renaming the
-        /// id makes the migration look unapplied.
-        /// </summary>
-        public RemoveProductPriceFromProduct()
-        {
-        }
-
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
